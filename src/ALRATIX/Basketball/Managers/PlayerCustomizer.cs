@@ -1,0 +1,84 @@
+using UnityEngine;
+
+using ALRATIX.Basketball.Utils;
+
+namespace ALRATIX.Basketball.Managers
+{
+	public class PlayerCustomizer : MonoBehaviour 
+	{
+		[SerializeField]
+		private Animator cameraAnimator;
+
+		[SerializeField]
+		private Renderer body;
+
+		[SerializeField]
+		private Texture[] bodyTextures;
+
+		private int currentSkinIndex;
+		private int prevSkinIndex;
+
+		public int CurrentSkinIndex
+		{
+			get
+			{
+				return currentSkinIndex;
+			}
+		}
+
+		// Use this for initialization
+		void Start () 
+		{
+			currentSkinIndex = PlayerPrefs.GetInt("body", 0);
+			UpdatePlayerSkin(currentSkinIndex);
+		}
+
+		public bool Init()
+		{
+			if(cameraAnimator != null)
+			{
+				cameraAnimator.SetTrigger("MoveForward");
+			}
+			prevSkinIndex = currentSkinIndex;
+			return UpdatePlayerSkin(currentSkinIndex);
+		}
+
+		public void ResetSkin()
+		{
+			if(cameraAnimator != null)
+			{
+				cameraAnimator.SetTrigger("MoveBack");
+			}
+			currentSkinIndex = prevSkinIndex;
+			UpdatePlayerSkin(currentSkinIndex);
+		}
+
+		public void UseSkin()
+		{
+			prevSkinIndex = currentSkinIndex;
+			PlayerPrefs.SetInt("body", currentSkinIndex);
+		}
+
+		public bool NextSkin()
+		{
+			currentSkinIndex = ++currentSkinIndex % bodyTextures.Length;
+			return UpdatePlayerSkin(currentSkinIndex);
+		}
+
+		public bool PreviousSkin()
+		{
+			currentSkinIndex = --currentSkinIndex < 0 ? bodyTextures.Length - 1 : currentSkinIndex;
+			return UpdatePlayerSkin(currentSkinIndex);
+		}
+
+		private bool UpdatePlayerSkin(int skinIndex)
+		{
+			if(body != null && bodyTextures != null && bodyTextures.Length > skinIndex)
+			{
+				body.material.mainTexture = bodyTextures[skinIndex];
+			}
+
+			return PlayerPrefs.HasKey("body" + skinIndex);
+		}
+	}
+}
