@@ -1,0 +1,9 @@
+namespace ALRATIX.Basketball.Managers
+{
+	public enum CourtState
+	{
+		Initializing,
+		Playing,
+		Finished
+	}
+}
