@@ -57,18 +57,7 @@ public class IAPManager : MonoBehaviour
 			Debug.Log( "purchasing product " + productId + " result: " + didSucceed );
 			if(didSucceed){
 					// save puchase record or content restore here
-				var arr = id.Split('.');
-				var itemIndex = arr[arr.Length-1];
-				if(itemIndex.Contains("ball")){
-					PlayerPrefs.SetInt(itemIndex, 0);
-				}else if(itemIndex.Equals("orangekit")){
-					PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+1, 0);
-				}else if(itemIndex.Equals("greenkit")){
-					PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+2, 0);
-				}else if(itemIndex.Equals("redkit")){
-					PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+3, 0);
-				}
-				PlayerPrefs.Save();
+				SaveItem(id);
 				if(callback!=null)
 					callback();
 			}else{
@@ -86,11 +75,29 @@ public class IAPManager : MonoBehaviour
 		IAP.restoreCompletedTransactions(productId =>
 		{
 			Debug.Log( "restored purchased product: " + productId );
-			var arr = productId.Split('.');
-			PlayerPrefs.SetInt(arr[arr.Length-1], 0);
+			SaveItem(productId);
 			PlayerPrefs.Save();
 			PlayerPrefs.Save();
 		});
 	}
 	#endregion
+
+	/// <summary>
+	/// Stores a bought or restored item under the key the shops read: a ball under its own name, a kit as its body.
+	/// </summary>
+	private void SaveItem(string id)
+	{
+		var arr = id.Split('.');
+		var itemIndex = arr[arr.Length-1];
+		if(itemIndex.Contains("ball")){
+			PlayerPrefs.SetInt(itemIndex, 0);
+		}else if(itemIndex.Equals("orangekit")){
+			PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+1, 0);
+		}else if(itemIndex.Equals("greenkit")){
+			PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+2, 0);
+		}else if(itemIndex.Equals("redkit")){
+			PlayerPrefs.SetInt(ALRATIX.Basketball.Utils.Constants.PLAYER_BODY_KEY+3, 0);
+		}
+		PlayerPrefs.Save();
+	}
 }

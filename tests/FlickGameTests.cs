@@ -182,9 +182,9 @@ namespace Tests
 			Start(Scenes.Main, Menu);
 			IAPManager.Instance.RestoreNonConsumableItem();
 			Assert.False(PlayerPrefs.HasKey("ball4"));
-			Prime31.IAP.paid = productId => productId.EndsWith(".ball4");
+			Prime31.IAP.paid = productId => productId.EndsWith(".ball4") || productId.EndsWith(".greenkit");
 			IAPManager.Instance.RestoreNonConsumableItem();
-			Assert.True(PlayerPrefs.HasKey("ball4"));
+			Assert.True(PlayerPrefs.HasKey("ball4") && PlayerPrefs.HasKey("body2"));
 			Assert.False(PlayerPrefs.HasKey("ball3"));
 		}
 		#endregion
