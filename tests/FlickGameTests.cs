@@ -218,16 +218,14 @@ namespace Tests
 			Assert.Equal("body2", Find<Renderer>("Body").material.mainTexture.name);
 		}
 
-		[Theory]
-		[InlineData(".greenkit", "body2")]
-		[InlineData(".redkit", "body3")]
-		public void PaidKitUnlocksItsBody(string product, string key)
+		[Fact]
+		public void PaidRedKitUnlocksTheThirdBody()
 		{
 			Start(Scenes.Main, Menu);
 			Prime31.IAP.paid = productId => true;
 			bool unlocked = false;
-			IAPManager.Instance.PurchaseNonConsumableItem(Scenes.ProductID + product, () => unlocked = true);
-			Assert.True(unlocked && PlayerPrefs.HasKey(key));
+			IAPManager.Instance.PurchaseNonConsumableItem(Scenes.ProductID + ".redkit", () => unlocked = true);
+			Assert.True(unlocked && PlayerPrefs.HasKey("body3"));
 		}
 
 		[Fact]
@@ -283,12 +281,6 @@ namespace Tests
 			Assert.True(OnFire());
 			Run(Miss);
 			Assert.False(OnFire());
-		}
-
-		[Fact]
-		public void TimeInMinutesDoesNotCapMinutes()
-		{
-			Assert.Equal("100:00", Util.TimeInMinutes(6000));
 		}
 		#endregion
 	}

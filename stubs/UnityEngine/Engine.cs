@@ -173,9 +173,7 @@ namespace UnityEngine
 		internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			loading++;
 			GameObject clone = CloneTree(original, null, map);
-			loading--;
 			foreach(Component component in map.Values.OfType<Component>())
 			{
 				Remap(component, map);
