@@ -75,16 +75,26 @@ namespace Example
 					Input.PressKey(Enum.Parse<KeyCode>(words[1]));
 					break;
 				case "enter":
-					Send(words[1], words[2], "OnTriggerEnter");
-					touching.Add(new KeyValuePair<GameObject, GameObject>(Named(words[1]), Named(words[2])));
-					break;
 				case "leave":
-					Send(words[1], words[2], "OnTriggerExit");
-					touching.RemoveAll(pair => pair.Key == Named(words[1]) && pair.Value == Named(words[2]));
-					break;
 				case "hit":
-					Named(words[1]).SendMessage("OnCollisionEnter", new Collision(Named(words[2]).GetComponent<Collider>()));
-					Named(words[2]).SendMessage("OnCollisionEnter", new Collision(Named(words[1]).GetComponent<Collider>()));
+					// Both are named before any message, which may spawn a newer object of the same name.
+					GameObject a = Named(words[1]);
+					GameObject b = Named(words[2]);
+					if(words[0] == "hit")
+					{
+						a.SendMessage("OnCollisionEnter", new Collision(b.GetComponent<Collider>()));
+						b.SendMessage("OnCollisionEnter", new Collision(a.GetComponent<Collider>()));
+					}
+					else if(words[0] == "enter")
+					{
+						Send(a, b, "OnTriggerEnter");
+						touching.Add(new KeyValuePair<GameObject, GameObject>(a, b));
+					}
+					else
+					{
+						Send(a, b, "OnTriggerExit");
+						touching.RemoveAll(pair => pair.Key == a && pair.Value == b);
+					}
 					break;
 				case "screen":
 					PrintScreen();
@@ -101,8 +111,7 @@ namespace Example
 			touching.RemoveAll(pair => pair.Key == null || pair.Value == null);
 			foreach(KeyValuePair<GameObject, GameObject> pair in touching.ToList())
 			{
-				pair.Key.SendMessage("OnTriggerStay", pair.Value.GetComponent<Collider>());
-				pair.Value.SendMessage("OnTriggerStay", pair.Key.GetComponent<Collider>());
+				Send(pair.Key, pair.Value, "OnTriggerStay");
 			}
 		}
 
@@ -143,10 +152,10 @@ namespace Example
 			return go;
 		}
 
-		private static void Send(string a, string b, string message)
+		private static void Send(GameObject a, GameObject b, string message)
 		{
-			Named(a).SendMessage(message, Named(b).GetComponent<Collider>());
-			Named(b).SendMessage(message, Named(a).GetComponent<Collider>());
+			a.SendMessage(message, b.GetComponent<Collider>());
+			b.SendMessage(message, a.GetComponent<Collider>());
 		}
 
 		private static float Number(string word)
