@@ -315,9 +315,13 @@ public class HUD : MonoBehaviour {
                 {
                     GUI.Label(new Rect(Screen.width / 2 - 113, 30, 100, 100), "00" + scoreStr, fontLed.label);
                 }
-                else
+                else if (scoreScript.score < 100)
                 {
                     GUI.Label(new Rect(Screen.width / 2 - 113, 30, 100, 100), "0" + scoreStr, fontLed.label);
+                }
+                else
+                {
+                    GUI.Label(new Rect(Screen.width / 2 - 113, 30, 100, 100), scoreStr, fontLed.label);
                 }
                 if (timerGame > 10)
                 {

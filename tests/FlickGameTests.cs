@@ -264,7 +264,11 @@ namespace Tests
 		{
 			Start(Scenes.Main, TenShots + string.Concat(Enumerable.Repeat(Miss, 4)));
 			Assert.Equal(Find("ShootPoint1").transform.position, Find("Player").transform.position);
+			GameObject ball = Field<GameObject>(Find<ShootController>("ShootController"), "currentBall");
+			Vector3 held = ball.transform.position, launched = Vector3.zero;
+			Events.ShootBall += (sender, args) => launched = ball.transform.position;
 			Run(Miss);
+			Assert.Equal(held, launched);
 			Assert.Equal(Find("ShootPoint2").transform.position, Find("Player").transform.position);
 		}
 

@@ -138,10 +138,10 @@ namespace ALRATIX.Basketball.Managers
 			shootController = FindObjectOfType<ShootController>();
 			playerController = FindObjectOfType<PlayerController>();
 
+			shootController.Initialize();
+
 			Events.ShootBall -= OnShootBall;
 			Events.ShootBall += OnShootBall;
-
-			shootController.Initialize();
 			playerController.Initialize(mode);
 
 			playerController.ChangePosition(shootController.GetCurrentShootPoint().shootPosition.position, shootController.TargetPosition());
