@@ -147,45 +147,43 @@ namespace ALRATIX.Basketball.Gameplay
 
 		private Vector3 GetVelocity(Transform currentTransform, Transform target, float shootPower, float shootAngle, float rightAngle)
 		{
-			float f = shootAngle * Mathf.Abs(shootPower - 1f);
-			Vector3 vector = target.position - currentTransform.position;
-			float num = vector.magnitude;
-			shootAngle -= f;
+			Vector3 direction = target.position - currentTransform.position;
+			float distance = direction.magnitude;
+			shootAngle -= shootAngle * Mathf.Abs(shootPower - 1f);
 			shootAngle -= shootAngle * Mathf.Abs(rightAngle);
 			if (shootPower > 1.03f || shootPower < 0.95f)
 			{
 				shootAngle -= 20f;
 			}
 			shootAngle = Mathf.Clamp(shootAngle, 45f, 50f);
-			float num2 = vector.y + 0.3f;
-			float num3 = shootAngle * 0.0174532924f;
-			num += num2 / Mathf.Tan(num3);
-			vector.y = num * Mathf.Tan(num3);
-			if ((double)rightAngle > 0.1 || (double)rightAngle < -0.1)
+			float angle = shootAngle * Mathf.Deg2Rad;
+			distance += (direction.y + 0.3f) / Mathf.Tan(angle);
+			direction.y = distance * Mathf.Tan(angle);
+			if (rightAngle > 0.1 || rightAngle < -0.1)
 			{
-				if (vector.x > 1f || vector.x < -1f)
+				if (direction.x > 1f || direction.x < -1f)
 				{
-					vector.x += ((currentTransform.position.x <= 0f) ? (vector.x * rightAngle * 0.5f) : (vector.x * -rightAngle * 0.5f));
+					direction.x += ((currentTransform.position.x <= 0f) ? (direction.x * rightAngle * 0.5f) : (direction.x * -rightAngle * 0.5f));
 				}
 				else
 				{
-					vector.x += 6f * rightAngle;
+					direction.x += 6f * rightAngle;
 				}
 			}
-			float f2 = Mathf.Sqrt(Mathf.Abs(num * Physics.gravity.y) / Mathf.Sin(2f * num3));
+			float speed = Mathf.Sqrt(Mathf.Abs(distance * Physics.gravity.y) / Mathf.Sin(2f * angle));
 			if (shootAngle > 45f)
 			{
-				f2 += shootAngle / 45f - 0.75f;
+				speed += shootAngle / 45f - 0.75f;
 			}
 			if (shootPower > 1.08f || shootPower < 0.9f)
 			{
-				f2 += f2 * 0.4f * (shootPower - 1f);
+				speed += speed * 0.4f * (shootPower - 1f);
 			}
 			else
 			{
-				f2 += f2 * 0.05f * (shootPower - 1f);
+				speed += speed * 0.05f * (shootPower - 1f);
 			}
-			return f2 * vector.normalized;
+			return speed * direction.normalized;
 		}
 		#endregion
 	}
