@@ -33,7 +33,7 @@ namespace ALRATIX.Basketball.Gameplay
 
 		void OnTriggerEnter(Collider other)
 		{
-			if(other.CompareTag("Net") && !isHooped)
+			if(other.CompareTag(Constants.NET_TAG) && !isHooped)
 			{
 				isHooped = true;
 				Events.OnBallHooped(null, new BallHoopedArgs(true));
@@ -51,7 +51,7 @@ namespace ALRATIX.Basketball.Gameplay
 				return ;
 			}
 
-			if(other.gameObject.CompareTag("Floor"))
+			if(other.gameObject.CompareTag(Constants.FLOOR_TAG))
 			{
 				if(!isHooped)
 				{
@@ -60,7 +60,7 @@ namespace ALRATIX.Basketball.Gameplay
 
 				isAbandon = true;
 				Util.FadeRenderer(gameObject, false, 0f, 2f);
-				Destroy(gameObject, 4f);
+				Destroy(gameObject, Configs.TIME_TO_DESTROY);
 			}
 
 			if(ballSource != null && ballBounce != null)

@@ -13,7 +13,7 @@ namespace ALRATIX.Basketball.Gameplay
 
 		private int remainingTurns;
 
-		private int turnsPerPos = 5;
+		private int turnsPerPos = Configs.TURNS_PER_SHOOT_POSITION;
 
 		private bool isTimerMode;
 
@@ -47,7 +47,7 @@ namespace ALRATIX.Basketball.Gameplay
 
 			remainingTurns = (int)mode;
 			totalScore = totalTurns = streakCount = 0;
-			Events.OnSpawnBall(null, new SpawnBallArgs(streakCount >= 3));
+			Events.OnSpawnBall(null, new SpawnBallArgs(streakCount >= Configs.TURNS_FOR_PERFECT_SHOOT));
 			Events.OnScoreBoardUpdate(null, new ScoreBoardArgs(remainingTurns, streakCount, isTimerMode));
 		}
 
@@ -81,7 +81,7 @@ namespace ALRATIX.Basketball.Gameplay
 				streakCount = 0;
 			}
 			
-			Events.OnSpawnBall(null, new SpawnBallArgs(streakCount >= 3));
+			Events.OnSpawnBall(null, new SpawnBallArgs(streakCount >= Configs.TURNS_FOR_PERFECT_SHOOT));
 
 			Events.OnScoreBoardUpdate(null, new ScoreBoardArgs(remainingTurns, totalScore, isTimerMode, remainingTurns == 0));
 		}

@@ -56,7 +56,7 @@ namespace ALRATIX.Basketball.Gameplay
 		public void Initialize()
 		{
 			currentShootPosition = 0;
-			int ballIndex = PlayerPrefs.GetInt("ball", 0);
+			int ballIndex = PlayerPrefs.GetInt(Constants.PLAYER_BALL_KEY, 0);
 			basketball.GetComponent<Renderer>().material = basketballsMat[ballIndex];
 			gesture = GetComponent<FlickGesture>();
 			gesture.Flicked += FlickedHandler;
@@ -155,7 +155,7 @@ namespace ALRATIX.Basketball.Gameplay
 			public Vector2 maxRange = Configs.DEFAULT_MAX_RANGE;
 			public Vector2 perfectRange = Configs.DEFAULT_PERFECT_RANGE;
 
-			public float timeToReach = 1f;
+			public float timeToReach = Configs.DEFAULT_TIME_TO_REACH;
 
 			public override string ToString()
 			{

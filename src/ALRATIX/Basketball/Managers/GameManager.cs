@@ -92,7 +92,7 @@ namespace ALRATIX.Basketball.Managers
 			// Go back to the Main menu page
 			WidgetManager.Instance.UnWindStack();
 
-			SceneManager.LoadScene("Main");
+			SceneManager.LoadScene(Constants.MAIN_SCENE);
 
 			Initialize();
 		}
@@ -159,7 +159,7 @@ namespace ALRATIX.Basketball.Managers
 
 		private void CleanUp()
 		{
-			GameObject[] basketballs = GameObject.FindGameObjectsWithTag("Basketball");
+			GameObject[] basketballs = GameObject.FindGameObjectsWithTag(Constants.BASKETBALL_TAG);
 			for(int i = basketballs.Length - 1; i >= 0; --i)
 			{
 				Destroy(basketballs[i]);

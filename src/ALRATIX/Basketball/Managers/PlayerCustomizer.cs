@@ -29,7 +29,7 @@ namespace ALRATIX.Basketball.Managers
 		// Use this for initialization
 		void Start () 
 		{
-			currentSkinIndex = PlayerPrefs.GetInt("body", 0);
+			currentSkinIndex = PlayerPrefs.GetInt(Constants.PLAYER_BODY_KEY, 0);
 			UpdatePlayerSkin(currentSkinIndex);
 		}
 
@@ -37,7 +37,7 @@ namespace ALRATIX.Basketball.Managers
 		{
 			if(cameraAnimator != null)
 			{
-				cameraAnimator.SetTrigger("MoveForward");
+				cameraAnimator.SetTrigger(Constants.PARM_CAMERA_FORWAD);
 			}
 			prevSkinIndex = currentSkinIndex;
 			return UpdatePlayerSkin(currentSkinIndex);
@@ -47,7 +47,7 @@ namespace ALRATIX.Basketball.Managers
 		{
 			if(cameraAnimator != null)
 			{
-				cameraAnimator.SetTrigger("MoveBack");
+				cameraAnimator.SetTrigger(Constants.PARM_CAMERA_BACK);
 			}
 			currentSkinIndex = prevSkinIndex;
 			UpdatePlayerSkin(currentSkinIndex);
@@ -56,7 +56,7 @@ namespace ALRATIX.Basketball.Managers
 		public void UseSkin()
 		{
 			prevSkinIndex = currentSkinIndex;
-			PlayerPrefs.SetInt("body", currentSkinIndex);
+			PlayerPrefs.SetInt(Constants.PLAYER_BODY_KEY, currentSkinIndex);
 		}
 
 		public bool NextSkin()

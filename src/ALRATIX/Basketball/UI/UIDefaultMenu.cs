@@ -31,7 +31,7 @@ namespace ALRATIX.Basketball.UI
 				profileButton.onClick.AddListener(ShowProfileBox);
 			}
 
-			int playerXps = PlayerPrefs.GetInt("xps", 0);
+			int playerXps = PlayerPrefs.GetInt(Constants.XPS_KEY, 0);
 			int playerLevel = 0;
 			for(int i=0; i<Configs.LEVEL_XPS.Length; i++)
 			{

@@ -68,7 +68,7 @@ namespace ALRATIX.Basketball.UI
 				{
 					finalScoreLabel.text = "Score: " + scoreLabel.text;
 				}
-				PlayerPrefs.SetInt("xps", PlayerPrefs.GetInt("xps", 0) + args.StreakCount);
+				PlayerPrefs.SetInt(Constants.XPS_KEY, PlayerPrefs.GetInt(Constants.XPS_KEY, 0) + args.StreakCount);
 				PlayerPrefs.Save();
 			}
 		}

@@ -117,7 +117,7 @@ namespace ALRATIX.Basketball.UI{
 		}
 
 		private void BallSelected(){
-			PlayerPrefs.SetInt("ball", currentBallIndex);
+			PlayerPrefs.SetInt(Constants.PLAYER_BALL_KEY, currentBallIndex);
 			CloseShopPanel();
 		}
 
