@@ -63,9 +63,9 @@ namespace UnityEngine
 			return (T)(Object)Engine.Clone((GameObject)(Object)original, transform.position, transform.rotation);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return Engine.Clone((GameObject)original, position, rotation);
+			return (T)(Object)Engine.Clone((GameObject)(Object)original, position, rotation);
 		}
 
 		public static void Destroy(Object obj, float t = 0f)

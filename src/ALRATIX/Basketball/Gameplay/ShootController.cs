@@ -102,7 +102,7 @@ namespace ALRATIX.Basketball.Gameplay
 
 		private void OnSpawnBall(object sender, SpawnBallArgs args)
 		{
-			currentBall = Instantiate(basketball, basketball.transform.position, Quaternion.identity) as GameObject;
+			currentBall = Instantiate(basketball, basketball.transform.position, Quaternion.identity);
 			currentBall.transform.parent = basketball.transform.parent;
 			currentBall.transform.localScale = basketball.transform.localScale;
 			currentBall.SetActive(true);

@@ -76,7 +76,7 @@ namespace ALRATIX.Basketball.UI{
 		}
 
 		private void SelectMode(){
-			ALRATIX.Basketball.Managers.GameManager.Instance.ShowModesSelection();
+			GameManager.Instance.ShowModesSelection();
 		}
 
 		private void ShowMoreGames(){
