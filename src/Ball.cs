@@ -29,10 +29,10 @@ public class Ball : MonoBehaviour {
     public int channelCount;
     IList<AudioSource> _channels;
     private int contadorRebotes;
-    private int i;
-    private int a;
+    private int fireCount;
+    private int outcomeCount;
     private float timerExplo;
-    private int f;
+    private int floorReports;
 
     void Awake()
     {
@@ -117,21 +117,21 @@ public class Ball : MonoBehaviour {
             }
             else
             {
-                // i passes 1 on the first tick after the delay, so the flame and fire loop are
-                // created only once per ball.
-                i += 1;
-                if (i == 1)
+                // fireCount passes 1 on the first tick after the delay, so the flame and fire loop
+                // are created only once per ball.
+                fireCount += 1;
+                if (fireCount == 1)
                 {
                     timerExplo = 1f;
-                    GameObject asdf = Instantiate(fuegoBola);
-                    asdf.transform.parent = transform;
-                    asdf.transform.position = transform.position;
+                    GameObject fuego = Instantiate(fuegoBola);
+                    fuego.transform.parent = transform;
+                    fuego.transform.position = transform.position;
                     // Uses channel 1, so channelCount must be at least 2.
                     _channels[1].clip = fire;
                     _channels[1].Play();
                     _channels[1].loop = true;
                     _channels[1].minDistance = 10f;
-                    i += 1;
+                    fireCount += 1;
                 }
             }
         }
@@ -140,10 +140,10 @@ public class Ball : MonoBehaviour {
     public void OnCollisionEnter(Collision c) {
         if (c.collider.gameObject.layer == 12) { //floor
             // Only the first floor contact reports the ball to CounterBalls.
-            if (f == 0)
+            if (floorReports == 0)
             {
                 scoreScript.CounterBalls(1);
-                f += 1;
+                floorReports += 1;
             }
             else
             { }
@@ -158,10 +158,10 @@ public class Ball : MonoBehaviour {
             else { }
 
 
-            // a is shared with the scoring trigger. Whichever happens first wins: a floor hit
-            // before scoring resets both combo counters and the fire streak, and it blocks a later
-            // score.
-            if (!anoto && a == 0)
+            // outcomeCount is shared with the scoring trigger. Whichever happens first wins: a
+            // floor hit before scoring resets both combo counters and the fire streak, and it
+            // blocks a later score.
+            if (!anoto && outcomeCount == 0)
             {
                 scoreScript.boolx2x3 = false;
                 scoreScript.counterx2 = 0;
@@ -169,20 +169,20 @@ public class Ball : MonoBehaviour {
                 hudScript.pasodex2ax3 = 0;
                 scoreScript.fireBall = false;
                 thisBall = false;
-                a += 1;
+                outcomeCount += 1;
             }
         }
     }
 
     public void OnTriggerEnter(Collider c)
     {
-        // a == 0 lets a ball score at most once, and never after a floor contact.
-        if (c.GetComponent<Collider>().gameObject.layer == 11 && a == 0)
+        // outcomeCount == 0 lets a ball score at most once, and never after a floor contact.
+        if (c.GetComponent<Collider>().gameObject.layer == 11 && outcomeCount == 0)
         {
             anoto = true;
             scoreScript.PlusBalls(1);
             lanzaBolaScript.PlaySound(5, .6f);
-            a += 1;
+            outcomeCount += 1;
         }
     }
 }

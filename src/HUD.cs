@@ -33,10 +33,10 @@ public class HUD : MonoBehaviour {
     private int fiveSecLeftInt;
     private string scoreStr;
     private string fiveSecLeftStrg;
-    private int i;
+    private int setupCount;
     public int a;
     public int b;
-    private int l;
+    private int warningCount;
     int disHoop;
     string disHoopStrg,x2Counter,x3Counter;
     private int pasaje30a60;
@@ -55,11 +55,11 @@ public class HUD : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-		i=0;
+		setupCount=0;
 		waitToShow = 0f;
 		a = 0;
 		b = 0;
-		l = 0;
+		warningCount = 0;
         // Gravity is set globally here. The throw forces in Ball produce their arcs under this -30
         // value.
         Physics.gravity = new Vector3(0, -30, 0);
@@ -76,8 +76,8 @@ public class HUD : MonoBehaviour {
 			player = GameObject.FindWithTag("Player");
 			playerMotor = player.GetComponent<CharacterMotor>();
             playerLookX = player.GetComponent<MouseLook>();
-			// i limits the round setup to the first frame after GameStarted.
-			if(i<1)
+			// setupCount limits the round setup to the first frame after GameStarted.
+			if(setupCount<1)
 			{
                 timerParaBonificacion = 90.0f; //90 seg para bonificacion
 				// The clock runs in two legs, 30 seconds and then 61. During the first leg the
@@ -85,7 +85,7 @@ public class HUD : MonoBehaviour {
 				timerGame = 30.0f;
 				maxTime=1;
 				scoreScript = scoreboard.GetComponent<Score>();
-				i+=1;
+				setupCount+=1;
 			}
 		
 			// The countdown starts at 6 and stops at 1, so the label steps 5 down to 1 over about
@@ -172,11 +172,11 @@ public class HUD : MonoBehaviour {
                 disHoop = Mathf.FloorToInt(lanzaBolaScript.distanceHoop2);
                 disHoopStrg = disHoop.ToString();
             }
-            // l makes the warning sound at 11 seconds of bonus time play once.
-            if (timerParaBonificacion <= 11.0f && l == 0)
+            // warningCount makes the warning sound at 11 seconds of bonus time play once.
+            if (timerParaBonificacion <= 11.0f && warningCount == 0)
             {
                 lanzaBolaScript.PlaySound(6, 1f);
-                l = 1;
+                warningCount = 1;
             }
         } 	
 	}
