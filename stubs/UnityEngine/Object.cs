@@ -60,7 +60,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			Transform transform = TransformOf(original);
-			return (T)(Object)Engine.Clone((GameObject)(Object)original, transform.position, transform.rotation);
+			return Instantiate(original, transform.position, transform.rotation);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
